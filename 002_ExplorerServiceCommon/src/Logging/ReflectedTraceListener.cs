@@ -1,0 +1,66 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Text;
+
+namespace ExplorerService.Common.Logging
+{
+    /// <summary>
+    /// Trace listener that prefixes each message with a timestamp and the calling type and method.
+    /// </summary>
+    public abstract class ReflectedTraceListener : TextWriterTraceListener
+    {
+        #region Public Methods
+        public override void Write(string message)
+        {
+            base.Write((ReflectedLocation() + message));
+        }
+
+        /// <summary>
+        /// Echoes the line to the console and then writes it to the base writer.
+        /// </summary>
+        public override void WriteLine(string message)
+        {
+            string Location = ReflectedLocation();
+            Console.WriteLine(Location + message);
+            // Computes the location again, so the stack walk runs twice per line.
+            base.WriteLine((ReflectedLocation() + message));
+        }
+        #endregion
+
+        #region Private Methods
+        /// <summary>
+        /// Walks up the stack past System frames and this listener's own frames to find the first
+        /// caller outside them.
+        /// </summary>
+        private static string ReflectedLocation()
+        {
+            StringBuilder location = new StringBuilder();
+
+            StackTrace st = new StackTrace();
+
+            StackFrame sk;
+            MethodBase method;
+
+            int i = 0;
+            string ns;
+            do
+            {
+                // Starts at frame 1, skipping this method itself.
+                i++;
+                sk = st.GetFrame(i);
+                method = sk.GetMethod();
+                ns = method.ReflectedType.FullName;
+            }
+            while (ns.StartsWith("System") || ns.EndsWith("ReflectedTraceListener"));
+            location.Append(DateTime.Now.ToString());
+            location.Append(": ");
+            location.Append(ns);
+            location.Append(".");
+            location.Append(method.Name);
+            location.Append(" - ");
+            return location.ToString();
+        }
+        #endregion
+    }
+}
