@@ -40,6 +40,17 @@ namespace ExplorerService.Tests
                 : DuplexChannelFactory<T>.CreateChannel(new InstanceContext(callback), binding, address);
         }
 
+        /// <summary>
+        /// Gets a client session token and starts an operation session under it.
+        /// </summary>
+        public static IClientOperationService StartOperationSession(ClientCallbacks callbacks, out Guid token)
+        {
+            token = Open<IClientSessionService>().GetSessionToken();
+            var operations = Open<IClientOperationService>(callbacks);
+            operations.StartOperationSession(token);
+            return operations;
+        }
+
         public static Guid StartPhoneSession()
         {
             var phone = Open<IApplicationSessionService>();
