@@ -57,15 +57,11 @@ namespace ExplorerService.Communication
 						session.Locked = false;
 					}
 				}
-			}
-
-			operation.OperationCallback.OperationProgress(applicationSessionId, operationProgress);
-
-			if (final)
-			{
 				ApplicationMonitorService.NotifyMonitors(
 					(monitor, clientSessionId) => monitor.SessionUnlocked(applicationSessionId));
 			}
+
+			operation.OperationCallback.OperationProgress(applicationSessionId, operationProgress);
 			return true;
 		}
 
