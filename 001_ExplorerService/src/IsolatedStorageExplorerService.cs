@@ -117,8 +117,9 @@ namespace ExplorerService
 		}
 
 		/// <summary>
-		/// Hosts close in one try block, so if any Close throws, the hosts after it are not closed.
-		/// The error is only written to debug output and never reaches Stop's caller.
+		/// Hosts close in one try block; if any Close throws, the error is written to debug output,
+		/// every host is aborted so that none keeps its listener open, and the error never reaches
+		/// Stop's caller.
 		/// </summary>
 		private void StopServices()
 		{
@@ -141,6 +142,18 @@ namespace ExplorerService
 				// other session is connected 
 				// during disposing this class.
 				Debug.WriteLine(ex.Message);
+
+				// Aborting a host that is already closed does nothing.
+				_applicationSessionServiceHost.Abort();
+				_clientSessionServiceHost.Abort();
+
+				_applicationMonitorServiceHost.Abort();
+
+				_applicationOperationsServiceHost.Abort();
+				_clientOperationsServiceHost.Abort();
+
+				_clientStreamingServiceHost.Abort();
+				_applicationStreamingServiceHost.Abort();
 			}
 		}
 
