@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
+using ExplorerService.Logging;
 using ExplorerService.Common.ServiceContracts;
 using Xunit;
 
@@ -47,6 +49,15 @@ namespace ExplorerService.Tests
                 Assert.True(program.WaitForExit(30000));
                 Assert.Equal(0, program.ExitCode);
             }
+        }
+
+        /// <summary>
+        /// A line written from a task where every frame but the listener's own is a System one.
+        /// </summary>
+        [Fact]
+        public void TraceWithNoCallerOutsideSystemIsWritten()
+        {
+            Task.Factory.StartNew(new ConsoleReflectedTraceListener().WriteLine, "From a task").Wait();
         }
     }
 }

@@ -31,7 +31,7 @@ namespace ExplorerService.Common.Logging
         #region Private Methods
         /// <summary>
         /// Walks up the stack past System frames and this listener's own frames to find the first
-        /// caller outside them.
+        /// caller outside them, or to the last frame when there is none.
         /// </summary>
         private static string ReflectedLocation()
         {
@@ -52,7 +52,7 @@ namespace ExplorerService.Common.Logging
                 method = sk.GetMethod();
                 ns = method.ReflectedType.FullName;
             }
-            while (ns.StartsWith("System") || ns.EndsWith("ReflectedTraceListener"));
+            while (i < st.FrameCount - 1 && (ns.StartsWith("System") || ns.EndsWith("ReflectedTraceListener")));
             location.Append(DateTime.Now.ToString());
             location.Append(": ");
             location.Append(ns);
