@@ -13,7 +13,7 @@ namespace ExplorerService.Common.Logging
         #region Public Methods
         public override void Write(string message)
         {
-            base.Write((ReflectedLocation() + message));
+            base.Write(ReflectedLocation() + message);
         }
 
         /// <summary>
@@ -21,10 +21,9 @@ namespace ExplorerService.Common.Logging
         /// </summary>
         public override void WriteLine(string message)
         {
-            string Location = ReflectedLocation();
-            Console.WriteLine(Location + message);
+            Console.WriteLine(ReflectedLocation() + message);
             // Computes the location again, so the stack walk runs twice per line.
-            base.WriteLine((ReflectedLocation() + message));
+            base.WriteLine(ReflectedLocation() + message);
         }
         #endregion
 
@@ -37,25 +36,23 @@ namespace ExplorerService.Common.Logging
         {
             StringBuilder location = new StringBuilder();
 
-            StackTrace st = new StackTrace();
+            StackTrace stackTrace = new StackTrace();
 
-            StackFrame sk;
             MethodBase method;
 
             int i = 0;
-            string ns;
+            string typeName;
             do
             {
                 // Starts at frame 1, skipping this method itself.
                 i++;
-                sk = st.GetFrame(i);
-                method = sk.GetMethod();
-                ns = method.ReflectedType.FullName;
+                method = stackTrace.GetFrame(i).GetMethod();
+                typeName = method.ReflectedType.FullName;
             }
-            while (i < st.FrameCount - 1 && (ns.StartsWith("System") || ns.EndsWith("ReflectedTraceListener")));
+            while (i < stackTrace.FrameCount - 1 && (typeName.StartsWith("System") || typeName.EndsWith("ReflectedTraceListener")));
             location.Append(DateTime.Now.ToString());
             location.Append(": ");
-            location.Append(ns);
+            location.Append(typeName);
             location.Append(".");
             location.Append(method.Name);
             location.Append(" - ");
